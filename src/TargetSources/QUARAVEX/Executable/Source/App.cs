@@ -44,7 +44,7 @@ namespace GALNENIA.DeviceControlCenter.Executable
 				if (Common.Helpers.IsInTerminalSession)
 				{
 					Trace.LogError("Zentevik Device Control Center is not supported in remote session");
-				    System.Windows.MessageBox.Show(GALNENIA.DeviceControlCenter.Common.Properties.Resources.ERROR_RemoteSessionNotSupported, GALNENIA.DeviceControlCenter.Common.Properties.Resources.MessageBoxCaption, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
+				    MessageBox.Show(Common.Properties.Resources.ERROR_RemoteSessionNotSupported, Common.Properties.Resources.MessageBoxCaption, MessageBoxButton.OK, MessageBoxImage.Exclamation);
 					Shutdown();
                     return;
 				}
@@ -54,7 +54,7 @@ namespace GALNENIA.DeviceControlCenter.Executable
 				Trace.AttachToTraceSource(PresentationTraceSources.DataBindingSource);
 				CommandLineArgs.Parse(args);
 
-				SingleInstanceApp.ActivateReceived += new EventHandler(SingleInstanceApp_ActivateReceived);
+				SingleInstanceApp.ActivateReceived += SingleInstanceApp_ActivateReceived;
 				bool appStarted = SingleInstanceApp.CheckAndInit();
 				if (!appStarted)
 				{
@@ -89,13 +89,13 @@ namespace GALNENIA.DeviceControlCenter.Executable
 
 				Trace.LogInfo("create and start engine");
 				_DeviceControlCenterEngine = new Engine.Engine();
-				_DeviceControlCenterEngine.Stopped += new EventHandler(DeviceControlCenterEngine_Stopped);
+				_DeviceControlCenterEngine.Stopped += DeviceControlCenterEngine_Stopped;
 				_DeviceControlCenterEngine.Init();
 
 				// close splash screen and show main window
 				if (!CommandLineArgs.AutoStart)
 				{
-					splashScreen.Close(new TimeSpan(0, 0, 0));
+					splashScreen.Close(TimeSpan.Zero);
 					_DeviceControlCenterEngine.ShowMainWindow();
 				}
 			}
@@ -152,7 +152,7 @@ namespace GALNENIA.DeviceControlCenter.Executable
 		} // void CurrentDomain_UnhandledException( object sender, UnhandledExceptionEventArgs e )
 		private void App_DispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
 		{
-			Common.Helpers.ShowError(e.Exception, (string)null);
+			Common.Helpers.ShowError(e.Exception, null);
 			e.Handled = true;
 		} // void App_DispatcherUnhandledException( object sender, DispatcherUnhandledExceptionEventArgs e )
 	} // class App : Application
