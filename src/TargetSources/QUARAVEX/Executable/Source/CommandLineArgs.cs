@@ -16,9 +16,7 @@ namespace GALNENIA.DeviceControlCenter.Executable
 		#region Methods
 		internal static void Parse(string[] args)
 		{
-			const string myName = "CommandLineArgs";
-			const string methodName = "Parse";
-			Trace.LogEnter(myName, methodName, null, string.Join(", ", args));
+			Trace.LogEnter("CommandLineArgs", "Parse", null, string.Join(", ", args));
 
 			foreach (var arg in args)
 			{
